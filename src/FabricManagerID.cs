@@ -1,0 +1,14 @@
+/// <summary>
+/// The sound events that the game asks the audio middleware for.
+/// </summary>
+public class FabricManagerID
+{
+    public enum SoundEvent
+    {
+        NONE,
+        io_pl_whislte,
+        io_tv_on,
+        io_shower_water,
+        io_pool_splash
+    }
+}
