@@ -23,6 +23,22 @@ public class ActivityManagerTests
         }
     }
 
+    /// <summary>
+    /// A started house with a TV, these characters and three activities at the TV.
+    /// </summary>
+    static ActivityManager TvHouse(params string[] i_Names)
+    {
+        EngineLoop.NewScene();
+        House.AddFurniture(Item.TV);
+        foreach (string lName in i_Names)
+        {
+            House.AddCharacter(lName);
+        }
+        return House.AddActivities(Need(Kind.WatchTV, Item.TV), Need(Kind.Read, Item.TV), Need(Kind.Nap, Item.TV));
+    }
+
+    static List<CharacterBehavior> Chars { get { return Singleton<CharacterManager>.Instance.oCharList; } }
+
     static int Coins { get { return Singleton<ProgressionManager>.Instance.Coins; } }
 
     [Fact]
@@ -191,10 +207,8 @@ public class ActivityManagerTests
     [Fact]
     public void StopTask_FreesActivityAndCharacter_AndPaysNothing()
     {
-        EngineLoop.NewScene();
-        House.AddFurniture(Item.TV);
-        CharacterBehavior lAnna = House.AddCharacter("Anna");
-        ActivityManager lManager = House.AddActivities(Need(Kind.WatchTV, Item.TV));
+        ActivityManager lManager = TvHouse("Anna");
+        CharacterBehavior lAnna = Chars[0];
         Run(1.5f);
         ActivityManager.Activity lActivity = lAnna.m_CurrentActivity;
         lManager.StopTask(lActivity);
@@ -206,11 +220,8 @@ public class ActivityManagerTests
     [Fact]
     public void ForcedLaunch_TakesTheCharacterOutOfTheBag_AndSkipsABusyOne()
     {
-        EngineLoop.NewScene();
-        House.AddFurniture(Item.TV);
-        CharacterBehavior lAnna = House.AddCharacter("Anna");
-        CharacterBehavior lBen = House.AddCharacter("Ben");
-        ActivityManager lManager = House.AddActivities(Need(Kind.WatchTV, Item.TV), Need(Kind.Read, Item.TV), Need(Kind.Nap, Item.TV));
+        ActivityManager lManager = TvHouse("Anna", "Ben");
+        CharacterBehavior lAnna = Chars[0], lBen = Chars[1];
         Run(0.5f);
         for (int i = 0; i < 10; i++)
         {
@@ -230,11 +241,8 @@ public class ActivityManagerTests
     [Fact]
     public void RandomLaunch_SkipsBusyCharacters_AndNeverRepeatsTheLastType()
     {
-        EngineLoop.NewScene();
-        House.AddFurniture(Item.TV);
-        CharacterBehavior lAnna = House.AddCharacter("Anna");
-        CharacterBehavior lBen = House.AddCharacter("Ben");
-        ActivityManager lManager = House.AddActivities(Need(Kind.WatchTV, Item.TV), Need(Kind.Read, Item.TV), Need(Kind.Nap, Item.TV));
+        ActivityManager lManager = TvHouse("Anna", "Ben");
+        CharacterBehavior lAnna = Chars[0], lBen = Chars[1];
         Run(0.5f);
         lAnna.bIsInActivity = true;
         for (int i = 0; i < 10; i++)
@@ -252,20 +260,17 @@ public class ActivityManagerTests
     [Fact]
     public void DayCallbacks_BringTheNextLaunchToOneSecond()
     {
-        EngineLoop.NewScene();
-        House.AddFurniture(Item.TV);
-        CharacterBehavior[] lChars = { House.AddCharacter("Anna"), House.AddCharacter("Ben"), House.AddCharacter("Cleo") };
-        ActivityManager lManager = House.AddActivities(Need(Kind.WatchTV, Item.TV), Need(Kind.Read, Item.TV), Need(Kind.Nap, Item.TV));
+        ActivityManager lManager = TvHouse("Anna", "Ben", "Cleo");
         lManager.mTimeBetweenActivity = 100;
         Run(1.5f);
         Singleton<GameplayManager>.Instance.m_CallbackGameEndOfDay();
         Run(1.5f);
-        Assert.Equal(2, lChars.Count(c => c.bIsInActivity));
+        Assert.Equal(2, Chars.Count(c => c.bIsInActivity));
         Singleton<GameplayManager>.Instance.m_CallbackDayCycle();
         Run(0.5f);
-        Assert.Equal(2, lChars.Count(c => c.bIsInActivity));
+        Assert.Equal(2, Chars.Count(c => c.bIsInActivity));
         Run(1);
-        Assert.Equal(3, lChars.Count(c => c.bIsInActivity));
+        Assert.Equal(3, Chars.Count(c => c.bIsInActivity));
     }
 
     [Fact]
