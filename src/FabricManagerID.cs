@@ -8,7 +8,6 @@ public class FabricManagerID
         NONE,
         io_pl_whislte,
         io_tv_on,
-        io_shower_water,
         io_pool_splash
     }
 }

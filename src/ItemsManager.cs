@@ -12,19 +12,9 @@ public class ItemsManager : Singleton<ItemsManager>
         TV,
         Sofa,
         Bookshelf,
-        Table,
-        Kitchen,
         Pool,
-        Deckchair,
-        Garden,
         Bed,
-        Dresser,
-        Shower,
-        Bath,
-        Weights,
-        EllipticalMachine,
-        CoffeeMachine,
-        Car
+        Weights
     }
 
     public List<FurnitureBehavior> oItemList = new List<FurnitureBehavior>();
