@@ -201,9 +201,9 @@ public class ActivityManager : Singleton<ActivityManager>
 
             foreach (Activity _Activity in oAllActivity)
             {
-                // A Wait step only moves on here, once elapsed time passes the wait that StartTask
-                // worked out. Every activity needs at least one step, or this index lookup fails.
-                if (_Activity.m_Action[_Activity.m_ActionIndex]._Action == ACTION.Wait)
+                // A running activity's Wait step only moves on here, once elapsed time passes the wait
+                // that StartTask worked out. Every activity needs at least one step, or the step lookups fail.
+                if (_Activity.bIsInUse && _Activity.m_Action[_Activity.m_ActionIndex]._Action == ACTION.Wait)
                 {
                     _Activity.m_TimeDone += Time.deltaTime;
                     if (_Activity.m_TimeDone > _Activity.m_CurrentWait)

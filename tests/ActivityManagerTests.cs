@@ -122,7 +122,8 @@ public class ActivityManagerTests
             new Step { _Action = StopFurnitureSound, _Item = Item.TV, m_SoundEvent = FabricManagerID.SoundEvent.io_tv_on },
             new Step { _Action = ActivateFX, _Item = Item.TV, m_FxToActivate = lFx },
             S(Tap, Item.TV),
-            S(Reward, Item.TV)));
+            S(Reward, Item.TV)), House.Activity(Kind.Nap, 5, new Step { _Action = Wait, _Item = Item.TV, _WaitTime = 1 }));
+        lAnna.LastActivity = Kind.Nap;
         Run(1.5f);
         ActivityManager.Activity lActivity = lAnna.m_CurrentActivity;
         Assert.True(lAnna.m_NeedBubble.activeSelf);
