@@ -85,12 +85,12 @@ public class ActivityManager : Singleton<ActivityManager>
     {
         // The 15 here must equal the number of ACTION members. A missing member would be left out,
         // and an extra slot would hold a bare number.
-        string[] tt = new string[15];
+        string[] lNames = new string[15];
         for (int i = 0; i < 15; i++)
         {
-            tt[i] = ((ACTION)i).ToString();
+            lNames[i] = ((ACTION)i).ToString();
         }
-        return tt;
+        return lNames;
     }
     public enum TYPE
     {
@@ -119,12 +119,12 @@ public class ActivityManager : Singleton<ActivityManager>
     public static string[] GetArrayType()
     {
         // The 21 counts every TYPE member, including none. Keep it in step with the enum.
-        string[] tt = new string[21];
+        string[] lNames = new string[21];
         for (int i = 0; i < 21; i++)
         {
-            tt[i] = ((TYPE)i).ToString();
+            lNames[i] = ((TYPE)i).ToString();
         }
-        return tt;
+        return lNames;
     }
     public enum ITEMS
     {
@@ -145,12 +145,12 @@ public class ActivityManager : Singleton<ActivityManager>
     public static string[] GetArrayItem()
     {
         // The 13 must match the ITEMS member count.
-        string [] tt = new string [13];
+        string [] lNames = new string [13];
         for (int i = 0; i < 13; i++)
         {
-            tt[i] = ((ITEMS)i).ToString();
+            lNames[i] = ((ITEMS)i).ToString();
         }
-        return tt;
+        return lNames;
     }
 
 
@@ -361,8 +361,8 @@ public class ActivityManager : Singleton<ActivityManager>
                 // must hold at least one index here.
                 for (int i = 0; i < 20; i++)
                 {
-                    int lPickCharIndex = Random.Range(0, oAllActivityIndex.Count);
-                    int lActivityIndex = oAllActivityIndex[lPickCharIndex];
+                    int lPickActivityIndex = Random.Range(0, oAllActivityIndex.Count);
+                    int lActivityIndex = oAllActivityIndex[lPickActivityIndex];
                     if (!oAllActivity[lActivityIndex].bIsInUse && oCharacter.LastActivity != oAllActivity[lActivityIndex].m_ActivityType)
                     {
                         bool lAllItemsAreHere = true;
@@ -378,7 +378,7 @@ public class ActivityManager : Singleton<ActivityManager>
 
                             bCanStartActivity = true;
                             oActivity = oAllActivity[lActivityIndex];
-                            oAllActivityIndex.RemoveRange(lPickCharIndex, 1);
+                            oAllActivityIndex.RemoveRange(lPickActivityIndex, 1);
 
                             if (oAllActivityIndex.Count < 1)
                             {
@@ -449,17 +449,17 @@ public class ActivityManager : Singleton<ActivityManager>
             oActivity.m_AffectedChar.ShowNeed(false, ItemsManager.TYPE.none);
             if (oActivity.m_Action[oActivity.m_ActionIndex]._Action == ACTION.Reward)
             {
-                int lMultiplicatorUpgrade = 0;
+                int lUpgradeCoins = 0;
                 foreach (FurnitureBehavior _Furniture in oActivity.m_ActionFurniture)
                 {
                     if (_Furniture.m_TypeUpgrade == UpgradeManager.TYPE.Coins && _Furniture.IsUpgrade)
                     {
-                        lMultiplicatorUpgrade += UpgradeManager.Instance.m_Coins_Added;
+                        lUpgradeCoins += UpgradeManager.Instance.m_Coins_Added;
                     }
                 }
                 // At a Reward step the sum is only returned to the caller. Coins are credited only
                 // when the last step ends.
-                lReward = oActivity.m_ActivityReward + lMultiplicatorUpgrade;
+                lReward = oActivity.m_ActivityReward + lUpgradeCoins;
             }
         }
      
@@ -481,32 +481,31 @@ public class ActivityManager : Singleton<ActivityManager>
 
             // Each coin-upgraded furniture of the activity adds m_Coins_Added. With a reward of
             // 10, two such furniture and m_Coins_Added of 5, the total is 20.
-            int lMultiplicatorUpgrade = 0;
+            int lUpgradeCoins = 0;
             foreach (FurnitureBehavior _Furniture in oActivity.m_ActionFurniture)
             {
                 if (_Furniture.m_TypeUpgrade == UpgradeManager.TYPE.Coins && _Furniture.IsUpgrade)
                 {
-                    lMultiplicatorUpgrade += UpgradeManager.Instance.m_Coins_Added;
+                    lUpgradeCoins += UpgradeManager.Instance.m_Coins_Added;
                 }
             }
 
-            lReward = oActivity.m_ActivityReward + lMultiplicatorUpgrade;
+            lReward = oActivity.m_ActivityReward + lUpgradeCoins;
             Singleton<ProgressionManager>.Instance.Coins += lReward;
             Singleton<GameplayManager>.Instance.m_ActivitiesComplete++;
             Singleton<GameplayManager>.Instance.m_CoinsCollected += lReward;
             HUDWindow.Instance.CollectMoney(lReward);
 
-            // Despite its name, this flag is true when some activity is still in use. A new launch
-            // starts at once only when none is.
-            bool lNobodyDoingActivity = false;
+            // A new launch starts at once only when no activity is still in use.
+            bool lSomebodyDoingActivity = false;
             foreach (Activity _Activity in oAllActivity)
             {
                 if (_Activity.bIsInUse)
                 {
-                    lNobodyDoingActivity = true;
+                    lSomebodyDoingActivity = true;
                 }
             }
-            if (!lNobodyDoingActivity)
+            if (!lSomebodyDoingActivity)
             {
                 LaunchActivity();
             }
