@@ -114,7 +114,7 @@ public class Timer
     {
         // A snapshot of zero doubles as the "not running" marker, so a timer started when
         // Time.time is exactly 0 reads as stopped until its next start.
-        return timeSnapshot != 0 ? true : false;
+        return timeSnapshot != 0;
     }
 
     ///Returns the amount of time that has passed since the timer was started
@@ -196,7 +196,7 @@ public class Timer
         }
 
         // return false while the cool down period is in progress
-        return elapsedTime <= 0 || elapsedTime >= time ? true : false;
+        return elapsedTime <= 0 || elapsedTime >= time;
     }
 
     public bool extend(bool activate, float time)
